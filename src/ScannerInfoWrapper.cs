@@ -10,8 +10,8 @@ namespace ScannerInfoWrapper
         private static extern bool GetScannerInfo(
             string sectionName,
             StringBuilder driverName,
-            out int VID,
-            out int PID,
+            out int vid,
+            out int pid,
             StringBuilder ipOrNodeName,
             out int connectionType);
 

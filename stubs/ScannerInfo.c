@@ -21,7 +21,7 @@ static void widen(const char *s, char16_t *w)
     w[i] = 0;
 }
 
-int GetScannerInfo(const char16_t *sectionName, char16_t *driverName, int *VID, int *PID, char16_t *ipOrNodeName, int *connectionType)
+int GetScannerInfo(const char16_t *sectionName, char16_t *driverName, int *vid, int *pid, char16_t *ipOrNodeName, int *connectionType)
 {
     char want[260] = "[", line[512];
     int in = 0, found = 0;
@@ -37,8 +37,8 @@ int GetScannerInfo(const char16_t *sectionName, char16_t *driverName, int *VID, 
             found |= in = !strcmp(line, want);
         else if (in)
         {
-            sscanf(line, "VID=%x", (unsigned *)VID);
-            sscanf(line, "PID=%x", (unsigned *)PID);
+            sscanf(line, "VID=%x", (unsigned *)vid);
+            sscanf(line, "PID=%x", (unsigned *)pid);
             sscanf(line, "ConnectionType=%d", connectionType);
             if (!strncmp(line, "DriverName=", 11))
                 widen(line + 11, driverName);
